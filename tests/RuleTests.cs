@@ -68,16 +68,17 @@ public class RuleTests : SceneTest {
         PlayerPrefs.SetInt("Data_GotDNAperRound", 120);
         hud.butRewardSaveDNA();
         Assert.Equal(0, player.getPlayerMoney());
-        Assert.True(PlayerPrefs.HasKey("Data_GotDNAperRound"));
-
-        GameLogic.LinkOnObj.GameMode = GameLogic.enumGameMode.Scavenger;
-        hud.objScavSaveDNAButton.SetActive(true);
-        hud.butRewardSaveDNA();
-        Assert.Equal(120, player.getPlayerMoney());
-        Assert.False(hud.objScavSaveDNAButton.activeSelf);
-
+        hud.butRewardDoubleDNA();
         hud.butRewardDoubleDNA();
         Assert.Equal(120, player.getPlayerMoney());
+
+        GameLogic.LinkOnObj.GameMode = GameLogic.enumGameMode.Scavenger;
+        PlayerPrefs.SetInt("Data_GotDNAperRound", 30);
+        hud.objScavSaveDNAButton.SetActive(true);
+        hud.butRewardSaveDNA();
+        hud.butRewardSaveDNA();
+        Assert.Equal(150, player.getPlayerMoney());
+        Assert.False(hud.objScavSaveDNAButton.activeSelf);
     }
 
     [Fact]
