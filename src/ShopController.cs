@@ -106,7 +106,7 @@ public class ShopController : MonoBehaviour
       imgButHealth.gameObject.SetActive(true);
       imgButSpeed.gameObject.SetActive(true);
 
-      if (GameLogic.LinkOnObj.plController.getPlayerMoney() < this.getCostImpro(GameLogic.IMPROVE_DAMAGE))
+      if (GameLogic.LinkOnObj.plController.getPlayerSpecMoney() < this.getCostImpro(GameLogic.IMPROVE_DAMAGE))
       {
          imgButDamage.sprite = this.sprButInActivePlus;
       }
@@ -115,7 +115,7 @@ public class ShopController : MonoBehaviour
          imgButDamage.sprite = this.sprButActivePlus;
       }
 
-      if (GameLogic.LinkOnObj.plController.getPlayerMoney() < this.getCostImpro(GameLogic.IMPROVE_HEALTH))
+      if (GameLogic.LinkOnObj.plController.getPlayerSpecMoney() < this.getCostImpro(GameLogic.IMPROVE_HEALTH))
       {
          imgButHealth.sprite = this.sprButInActivePlus;
       }
@@ -124,7 +124,7 @@ public class ShopController : MonoBehaviour
          imgButHealth.sprite = this.sprButActivePlus;
       }
 
-      if (GameLogic.LinkOnObj.plController.getPlayerMoney() < this.getCostImpro(GameLogic.IMPROVE_SPEED))
+      if (GameLogic.LinkOnObj.plController.getPlayerSpecMoney() < this.getCostImpro(GameLogic.IMPROVE_SPEED))
       {
          imgButSpeed.sprite = this.sprButInActivePlus;
       }

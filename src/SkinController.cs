@@ -81,12 +81,12 @@ public class SkinController : MonoBehaviour {
 			bodySprite.sprite = sprBody[kit_body_type - 1].sprElement[kit_body_view-1];
 
 		// Смена спрайтов сустрата форм, если kit_substr выше 0
-		if (kit_substr > 0 && kit_substr <= sprSubstrT[kit_body_type - 1].sprElement.Length) {
+		if (kit_body_type > 0 && kit_substr > 0 && kit_substr <= sprSubstrT[kit_body_type - 1].sprElement.Length) {
 			// Top backing pair shares one picture; slots 2 and 3 are never given a picture here.
 			substrSprite[0].sprite = sprSubstrT[kit_body_type - 1].sprElement[kit_substr - 1];
 			substrSprite[1].sprite = sprSubstrT[kit_body_type - 1].sprElement[kit_substr - 1];
 		}
-		if (kit_substr > 0 && kit_substr <= sprSubstrB[kit_body_type - 1].sprElement.Length) {
+		if (kit_body_type > 0 && kit_substr > 0 && kit_substr <= sprSubstrB[kit_body_type - 1].sprElement.Length) {
 			substrSprite[4].sprite = sprSubstrB[kit_body_type - 1].sprElement[kit_substr - 1];
 			substrSprite[5].sprite = sprSubstrB[kit_body_type - 1].sprElement[kit_substr - 1];
 		}
@@ -153,8 +153,8 @@ public class SkinController : MonoBehaviour {
 					coresSprite[i].transform.localScale = new Vector3(posCores[kit_body_type - 1, i + 1, 3], posCores[kit_body_type - 1, i + 1, 4], posCores[kit_body_type - 1, i + 1, 5]);
 				}
 			}
-			else {
-				// Form numbers outside 1 to 3 would index outside posCores here.
+			else if (kit_body_type > 0) {
+				// Form numbers above 3 would index outside posCores here.
 				coresSprite[0].transform.localPosition = new Vector3(posCores[kit_body_type-1, 0, 0], posCores[kit_body_type - 1, 0, 1], posCores[kit_body_type - 1, 0, 2]);
 				coresSprite[0].transform.localScale = new Vector3(posCores[kit_body_type - 1, 0, 3], posCores[kit_body_type - 1, 0, 4], posCores[kit_body_type - 1, 0, 5]);
 				// Zero scale hides the second core instead of disabling its renderer.

@@ -180,6 +180,11 @@ public class JobTests : SceneTest {
         //Враг надел свой комплект на старте; одно ядро, второе скрыто
         Assert.Equal("Body3_2", sprite("EnemyBodySprite"));
         Assert.Equal(new Vector3(0, 0, 0), get<Transform>("EnemyCore2").localScale);
+        //Форма 0 оставляет форму, субстраты и ядра как есть
+        string enemySubstr = sprite("EnemySubstr1"), enemyCore = sprite("EnemyCore1");
+        skin.changeSkin(scene.find("Enemy"), 0, 0, 1, 1);
+        Assert.Equal(enemySubstr, sprite("EnemySubstr1"));
+        Assert.Equal(enemyCore, sprite("EnemyCore1"));
 
         skin.changeSkin(scene.find("MenuMonster"), 1, 2, 1, 9);
         Assert.Equal("Body1_2", sprite("MenuMonsterBodySprite"));
