@@ -16,7 +16,7 @@ public class MonsterAnimation : MonoBehaviour {
 
 
     public void ChangeAnimationSprite(int frameID) {
-        List<SpriteRenderer> frontLegsLit   = new List<SpriteRenderer>();
+        List<SpriteRenderer> frontLegsList  = new List<SpriteRenderer>();
         List<SpriteRenderer> backLegsList   = new List<SpriteRenderer>();
         List<SpriteRenderer> coreList       = new List<SpriteRenderer>();
 
@@ -30,8 +30,8 @@ public class MonsterAnimation : MonoBehaviour {
             coreList.AddRange(GameLogic.LinkOnObj.plController.sprCores);
             // Only substrate slots 0,1 (front) and 4,5 (back) animate; the other slots keep their
             // sprites.
-            frontLegsLit.Add(GameLogic.LinkOnObj.plController.sprSubstr[0]);
-            frontLegsLit.Add(GameLogic.LinkOnObj.plController.sprSubstr[1]);
+            frontLegsList.Add(GameLogic.LinkOnObj.plController.sprSubstr[0]);
+            frontLegsList.Add(GameLogic.LinkOnObj.plController.sprSubstr[1]);
             backLegsList.Add(GameLogic.LinkOnObj.plController.sprSubstr[4]);
             backLegsList.Add(GameLogic.LinkOnObj.plController.sprSubstr[5]);
 
@@ -40,8 +40,8 @@ public class MonsterAnimation : MonoBehaviour {
             putCoreType     = GameLogic.LinkOnObj.plController.getPlayerKit(GameLogic.KIT_CORE) - 1;
         } else {
             coreList.AddRange(enemy.sprCores);
-            frontLegsLit.Add(enemy.sprSubstr[0]);
-            frontLegsLit.Add(enemy.sprSubstr[1]);
+            frontLegsList.Add(enemy.sprSubstr[0]);
+            frontLegsList.Add(enemy.sprSubstr[1]);
             backLegsList.Add(enemy.sprSubstr[4]);
             backLegsList.Add(enemy.sprSubstr[5]);
 
@@ -53,7 +53,7 @@ public class MonsterAnimation : MonoBehaviour {
         //Если выбран волновой тип передвижения, то проигрываем анимацию смены кадра
         if (putBodyType == 3) {
             //Передние лапки
-            foreach (SpriteRenderer spRend in frontLegsLit) {
+            foreach (SpriteRenderer spRend in frontLegsList) {
                 spRend.sprite = SkinController.Link.sprAnimForeLimbsForm3[putSubstrType].sprElement[frameID];
             }
 
