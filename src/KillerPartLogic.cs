@@ -5,7 +5,7 @@ public class KillerPartLogic : MonoBehaviour {
 
     public Vector2 direction;
     private Transform objTransform;  
-    private int crutchCount;
+    private int directionTries;
    
 
     void Start() {
@@ -48,12 +48,12 @@ public class KillerPartLogic : MonoBehaviour {
             direction = new Vector2(Random.Range(-1f, 1f), Random.Range(-1f, 1f)).normalized;
             float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
             objTransform.eulerAngles = new Vector3(0, 0, angle - 90);
-            crutchCount++;
+            directionTries++;
 
             // After more than 100 failed tries it aims at the local origin and stops, so the loop
             // cannot run forever near a corner.
-            if (crutchCount > 100) { direction = (Vector2.zero - new Vector2(objTransform.localPosition.x, objTransform.localPosition.y).normalized); crutchCount = 0; return; }
+            if (directionTries > 100) { direction = (Vector2.zero - new Vector2(objTransform.localPosition.x, objTransform.localPosition.y).normalized); directionTries = 0; return; }
         } while (Mathf.Abs(objTransform.localPosition.x + (direction.x * 2)) > All_Variables.widthWorldField / 2 || Mathf.Abs(objTransform.localPosition.y + (direction.y * 2)) > All_Variables.heightWorldField / 2);
-        crutchCount = 0;
+        directionTries = 0;
     }
 }
