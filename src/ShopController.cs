@@ -939,10 +939,10 @@ public class ShopController : MonoBehaviour
       // Shop_BodyType is stored 0-based. Every kit method reads it to choose the row in the
       // bought-item arrays.
       PlayerPrefs.SetInt("Shop_BodyType", GameLogic.LinkOnObj.plController.getPlayerKit(GameLogic.KIT_BODY_TYPE)-1);
-      this.updateKitPreview(1);
-      this.updateKitPreview(2);
-      this.updateKitPreview(3);
-      this.updateKitPreview(4);
+      this.updateKitPreview(GameLogic.KIT_BODY_TYPE);
+      this.updateKitPreview(GameLogic.KIT_BODY_VIEW);
+      this.updateKitPreview(GameLogic.KIT_SUBSTR);
+      this.updateKitPreview(GameLogic.KIT_CORE);
       this.updateInterfaceElement();
    }
 
