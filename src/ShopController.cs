@@ -851,7 +851,7 @@ public class ShopController : MonoBehaviour
          }
       } else
       {
-         bool unlockType = false;
+         bool isUnlocked = false;
          int unlockID = statusMenuKit[kitID - 1];
 
          // A negative slot, for example after wrapping with an empty sprite list, cannot be drawn,
@@ -868,10 +868,10 @@ public class ShopController : MonoBehaviour
             imgKitItem[kitID - 1].sprite = GameLogic.LinkOnObj.SkinController.sprBody[bodyType].sprElement[unlockID];
             if (GameLogic.LinkOnObj.plController.pBoughtBodyView[bodyType, unlockID])
             {
-               unlockType = true;
+               isUnlocked = true;
             } else
             {
-               unlockType = false;
+               isUnlocked = false;
             }
          } else
          {
@@ -880,10 +880,10 @@ public class ShopController : MonoBehaviour
                imgKitItem[kitID - 1].sprite = GameLogic.LinkOnObj.SkinController.sprSubstrT[bodyType].sprElement[unlockID];
                if (GameLogic.LinkOnObj.plController.pBoughtSubstr[bodyType, unlockID])
                {
-                  unlockType = true;
+                  isUnlocked = true;
                } else
                {
-                  unlockType = false;
+                  isUnlocked = false;
                }
             } else
             {
@@ -905,15 +905,15 @@ public class ShopController : MonoBehaviour
                   }
                   if (GameLogic.LinkOnObj.plController.pBoughtCore[bodyType, unlockID])
                   {
-                     unlockType = true;
+                     isUnlocked = true;
                   } else
                   {
-                     unlockType = false;
+                     isUnlocked = false;
                   }
                }
             }
          }
-         if (unlockType)
+         if (isUnlocked)
          {
             imgKitItem[kitID - 1].color = new Color(1f, 1f, 1f, 1f);
             objKitLock[kitID - 1].SetActive(false);
