@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-//По одному тесту на каждую работу из shared/JOBS.md
+//По одному короткому тесту на каждую работу скриптов игры
 public class JobTests : SceneTest {
 
     [Fact]
